@@ -614,7 +614,7 @@ public class FPlayShiftManager : MonoBehaviour
     {
         if(ProfileQuery.AbleToConnect() && Profile.instance.accountInfo!=null && Profile.instance.accountInfo.Username!=string.Empty)
         {
-
+            ProfileQuery.UpdateProfile(Profile.instance.accountInfo.Username, Profile.instance.accountInfo.Password, Profile.instance.accountInfo.Tokens);
         }
     }
 }

@@ -68,11 +68,11 @@ public class LessonSelectionManager : MonoBehaviour
                 dialogueTriggers[1].TriggerDialogue();
                 break;
             case DialogueNumber.Two:
-                foreach (GameObject obj in dTwoObjsToDeactive)
+                foreach (GameObject obj in dThreeObjsToDeactive)
                 {
                     obj.SetActive(false);
                 }
-                foreach (GameObject obj in dTwoObjsToActivate)
+                foreach (GameObject obj in dThreeObjsToActivate)
                 {
                     obj.SetActive(true);
                 }

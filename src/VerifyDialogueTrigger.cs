@@ -1,0 +1,7 @@
+public class VerifyDialogueTrigger : DialogueTrigger
+{
+    public void TriggeringDialogue()
+    {
+        TriggerDialogue();
+    }
+}
