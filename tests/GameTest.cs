@@ -1,0 +1,51 @@
+using System;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using Microsoft.Extensions.Hosting;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Each test is a new run of the game through the Player's scenes and commands.
+public abstract class GameTest
+{
+    static readonly Lazy<string> server = new Lazy<string>(() =>
+    {
+        var app = ProfileServerApp.Build(new[] { "--urls", "http://127.0.0.1:0" });
+        app.Start();
+        return app.Urls.First();
+    });
+
+    protected GameTest()
+    {
+        Host.Start();
+        Engine.Reset();
+        UseProxy(server.Value);
+    }
+
+    // The http_proxy setting that points the game's profile host at the stand-in server.
+    protected static void UseProxy(string url) => HttpClient.DefaultProxy = new WebProxy(url);
+
+    protected static string Run(params string[] commands) => string.Concat(commands.Select(Host.Run));
+
+    protected static T Get<T>(string path) => Host.Find(path).GetComponent<T>();
+
+    protected static string Text(string path) => Get<Text>(path).text;
+
+    protected static bool Active(string path) => Host.Find(path) is GameObject go && go.activeInHierarchy;
+
+    // MainMenu with its profile, as a new player finds it; ProfileQuery's first call takes this profile.
+    protected static void MainMenu()
+    {
+        Run("scene TitleScreen", "scene MainMenu");
+        ProfileQuery.playerProfile = Profile.profile;
+    }
+
+    protected static void CreateAccount(string name, string password)
+    {
+        Run("type Canvas/LoginBackground/Username " + name, "type Canvas/LoginBackground/Password " + password, "click Canvas/LoginBackground/CreateAccount");
+    }
+}
