@@ -44,6 +44,38 @@ public abstract class GameTest
         ProfileQuery.playerProfile = Profile.profile;
     }
 
+    protected const string Puzzle = "Canvas/CipherBackground/";
+
+    // Through the freeplay instructions to a new cipher of the given settings.
+    protected static void CreateCipher(params string[] settings)
+    {
+        Run("wait 0.6", "click Canvas/DialogueBox/Continue", "click Canvas/DialogueBox/Continue");
+        Run(settings.Select(s => "click Canvas/CreateCipherMenu/" + s).ToArray());
+        Run("click Canvas/CreateCipherMenu/CreateCipher", "click Canvas/DialogueBox/Continue");
+    }
+
+    protected static int Spin(string button)
+    {
+        Run("click Canvas/CipherDisk/" + button, "wait 2.5", "click " + Puzzle + "LetterPanel", "wait 0.1");
+        return int.Parse(Text("Canvas/CipherDisk/Key"));
+    }
+
+    protected static string Word(string panel)
+    {
+        Transform slots = Host.Find(Puzzle + panel).transform;
+        return string.Concat(Enumerable.Range(0, slots.childCount).Select(i => slots.GetChild(i).GetComponentInChildren<Text>().text));
+    }
+
+    protected static string Shift(string word, int key) => string.Concat(word.Select(c => (char)('A' + (c - 'A' + key) % 26)));
+
+    protected static void Place(string letterPanel, string answerPanel, string letters)
+    {
+        for (int i = 0; i < letters.Length; i++)
+        {
+            Run("drag Canvas/" + letterPanel + "/" + letters[i] + "/Block(Clone) " + Puzzle + answerPanel + "/#" + i);
+        }
+    }
+
     protected static void CreateAccount(string name, string password)
     {
         Run("type Canvas/LoginBackground/Username " + name, "type Canvas/LoginBackground/Password " + password, "click Canvas/LoginBackground/CreateAccount");
