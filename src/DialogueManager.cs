@@ -31,6 +31,14 @@ public class DialogueManager : MonoBehaviour
         helpButton.SetActive(dialogue.requiresHelp);
         nameText.text = dialogue.name;
         DisplaySentence();
+
+        if (dialogue.userInputOptions)
+        {
+            foreach (Button button in dialogue.userButtonInputs)
+            {
+                button.gameObject.SetActive(true);
+            }
+        }
     }
 
     //Continue button
@@ -108,13 +116,6 @@ public class DialogueManager : MonoBehaviour
         if (ended.startsAnimation)
         {
             ended.objectsToAnimate[ended.finalAnimation].GetComponent<Animator>().enabled = true;
-        }
-        if (ended.userInputOptions)
-        {
-            foreach (Button button in ended.userButtonInputs)
-            {
-                button.gameObject.SetActive(true);
-            }
         }
         if (ended.loadsNextScene)
         {

@@ -35,7 +35,7 @@ public class DialogueTests : GameTest
     {
         Run("scene Lessons", "click Canvas/LessonMenu/Lesson0", "click Canvas/LessonMenu/Begin");
         Assert.Equal("A shift cipher moves every letter along the alphabet.", Text(Box + "Sentence"));
-        Assert.False(Active("Canvas/ShiftBoard/Example"));
+        Assert.False(Active("Canvas/ShiftBoard/Example") || Active("Canvas/Answers/D"));
         Run("click " + Box + "Continue");
         Assert.True(Active("Canvas/ShiftBoard/Example"));
         Assert.True(Active("Canvas/ShiftBoard/Tip"));
@@ -47,9 +47,6 @@ public class DialogueTests : GameTest
         Run("click " + Box + "Continue");
         Assert.Equal("Quick Question", Text(Box + "Name"));
         Assert.False(Active(Box + "Help"));
-        Assert.False(Active("Canvas/Answers/D"));
-        Run("click " + Box + "Continue");
-        Assert.False(Active(Box));
         Assert.True(Active("Canvas/Answers/D") && Active("Canvas/Answers/C"));
         Run("click Canvas/Answers/D");
         Assert.Equal("Correct", Text(Box + "Name"));
