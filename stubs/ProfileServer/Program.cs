@@ -2,7 +2,6 @@
 // It answers ProfileQuery's queries/common/*.php from accounts kept in memory,
 // listening on 127.0.0.1 only (default http://127.0.0.1:5080, or --urls).
 
-using System.Text.Encodings.Web;
 using System.Text.Json;
 
 public static class ProfileServerApp
@@ -16,9 +15,6 @@ public static class ProfileServerApp
         ["2"] = "In which city were you born?",
         ["3"] = "What is your favourite book?",
     };
-
-    private static readonly JsonSerializerOptions JsonOptions =
-        new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
 
     private class Account
     {
@@ -43,12 +39,8 @@ public static class ProfileServerApp
         var app = builder.Build();
         app.Map("/queries/common/{name}.php", async (HttpContext ctx, string name) =>
         {
-            if (!HttpMethods.IsGet(ctx.Request.Method) && !HttpMethods.IsPost(ctx.Request.Method))
-            {
-                return Results.NotFound();
-            }
             var form = ctx.Request.HasFormContentType ? await ctx.Request.ReadFormAsync() : null;
-            string F(string key) => (form != null && form.ContainsKey(key) ? form[key] : ctx.Request.Query[key]).ToString();
+            string F(string key) => form?[key].ToString() ?? "";
             lock (accounts)
             {
                 return Handle(name, F, accounts);
@@ -131,7 +123,7 @@ public static class ProfileServerApp
     private static IResult Text(bool value) => Results.Text(value ? "true" : "false", "text/plain");
 
     private static IResult Json(Dictionary<string, string> value) =>
-        Results.Text(value == null ? "[]" : JsonSerializer.Serialize(value, JsonOptions), "text/plain");
+        Results.Text(value == null ? "[]" : JsonSerializer.Serialize(value), "text/plain");
 
     public static void Main(string[] args) => Build(args).Run();
 }

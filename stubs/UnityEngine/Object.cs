@@ -22,8 +22,6 @@ namespace UnityEngine
         public override bool Equals(object other) => ReferenceEquals(this, other);
         public override int GetHashCode() => base.GetHashCode();
 
-        public static T Instantiate<T>(T original) where T : Object => Instantiate(original, null);
-
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
             GameObject source = original as GameObject ?? ((Component)(object)original).gameObject;
@@ -89,8 +87,6 @@ namespace UnityEngine
         }
 
         public static Object FindObjectOfType(Type type) => Engine.ActiveComponents().FirstOrDefault(type.IsInstanceOfType);
-
-        public static T FindObjectOfType<T>() where T : Object => Engine.ActiveComponents().OfType<T>().FirstOrDefault();
 
         public static T[] FindObjectsOfType<T>() where T : Object => Engine.ActiveComponents().OfType<T>().ToArray();
     }
@@ -252,7 +248,7 @@ namespace UnityEngine
     {
         public const float deltaTime = 0.05f;
         const float epsilon = 0.0001f;
-        public static float time { get; private set; }
+        internal static float time;
         static int frame;
         internal static bool building;
         internal static readonly List<GameObject> roots = new List<GameObject>();

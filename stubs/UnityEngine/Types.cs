@@ -48,7 +48,6 @@ namespace UnityEngine
     public struct Ray
     {
         public Vector3 origin;
-        public Vector3 direction;
     }
 
     public struct Color
@@ -116,7 +115,7 @@ namespace UnityEngine
 
         public Vector3 ScreenToViewportPoint(Vector3 position) => position;
 
-        public Ray ScreenPointToRay(Vector3 position) => new Ray { origin = position, direction = new Vector3(0, 0, 1) };
+        public Ray ScreenPointToRay(Vector3 position) => new Ray { origin = position };
     }
 
     public static class Random
@@ -124,8 +123,6 @@ namespace UnityEngine
         static readonly System.Random random = new System.Random();
 
         public static int Range(int minInclusive, int maxExclusive) => maxExclusive <= minInclusive ? minInclusive : random.Next(minInclusive, maxExclusive);
-
-        public static float Range(float minInclusive, float maxInclusive) => minInclusive + (float)random.NextDouble() * (maxInclusive - minInclusive);
     }
 
     public static class Debug
@@ -182,9 +179,8 @@ namespace UnityEngine
     public class Sprite : Object
     {
         public Texture2D texture { get; private set; }
-        public Rect rect { get; private set; }
 
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture, rect = rect };
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture };
     }
 
     public class Animator : Behaviour
