@@ -72,7 +72,7 @@ public static class Host
                     break;
             }
         }
-        catch (Exception e) when (e is ArgumentException || e is IndexOutOfRangeException || e is FormatException)
+        catch (Exception e)
         {
             output = e.Message + "\n";
         }
