@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 public class Account_Login_Creation : MonoBehaviour
@@ -60,13 +61,13 @@ public class Account_Login_Creation : MonoBehaviour
 	void LoggedIn(AccountInfo info)
 	{
 		Profile.instance.UpdateProfile(info);
-		messageText.text = string.Empty;
-		gameObject.SetActive(false);
+		SceneManager.LoadScene("MainMenu");
+	}
 
-		UpdateAccountPassword.SetActive(true);
-		UpdateAccountIcon.SetActive(true);
-		UpdateAccountQuestions.SetActive(true);
-		NextSecurityQuestion();
+	public void LogOut()
+	{
+		Profile.instance.accountInfo = new AccountInfo();
+		SceneManager.LoadScene("MainMenu");
 	}
 
 	public void ChangePassword()

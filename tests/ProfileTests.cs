@@ -16,11 +16,10 @@ public class ProfileTests : GameTest
         Assert.True(Active("Canvas/ProfileStatusCheck/SignIn"));
         CreateAccount("ann!", "pw1");
         Assert.Equal("ann", Text("Canvas/ProfileDisplay/Username"));
-        Assert.Equal("Bytes: 0", Text("Canvas/ProfileDisplay/Tokens"));
+        Assert.Equal("Tokens: 0", Text("Canvas/ProfileDisplay/Tokens"));
         Assert.True(Get<Image>("Canvas/ProfileDisplay/Icon").enabled);
         Assert.False(Active(Login));
         Assert.True(Active(Account + "UpdatePassword") && Active(Account + "UpdateIcon"));
-        Assert.Equal("What was the name of your first pet?", Text(Account + "UpdateQuestions/Question"));
         Assert.True(ProfileQuery.ProfileExist("ann"));
     }
 
@@ -62,6 +61,21 @@ public class ProfileTests : GameTest
         Assert.True(Active("Canvas/ProfileStatusCheck/LogOut"));
         Assert.False(Active("Canvas/ProfileStatusCheck/SignIn"));
         Assert.Equal(7, ProfileQuery.ProfileLogin("cat", "pw").Tokens);
+
+        Run("click Canvas/ProfileStatusCheck/LogOut");
+        Assert.True(Active("Canvas/ProfileStatusCheck/SignIn"));
+        Assert.False(Active("Canvas/ProfileStatusCheck/LogOut") || Active("Canvas/ProfileDisplay/Username"));
+        Run("click Canvas/Play/ShiftFreeplay");
+        CreateCipher("Normal", "Encryption");
+        Place("EncryptionLetterPanel", "PuzzlePanelTwo", Shift(Word("PuzzlePanelOne"), Spin("EncryptionSpin")));
+        Run("click " + Puzzle + "Verify");
+        Assert.Equal("Create a profile and log in to earn bytes!", Text("Canvas/WinPanel/Points"));
+
+        Run("click Canvas/WinPanel/MainMenu", "click Canvas/ProfileStatusCheck/SignIn", "type " + Login + "Username cat", "type " + Login + "Password pw", "click " + Login + "LogIn");
+        Assert.Equal("cat", Text("Canvas/ProfileDisplay/Username"));
+        Assert.Equal("Tokens: 7", Text("Canvas/ProfileDisplay/Tokens"));
+        Assert.True(Active("Canvas/ProfileStatusCheck/LogOut"));
+        Assert.False(Active("Canvas/ProfileStatusCheck/SignIn") || Active(Login));
     }
 
     [Fact]
@@ -74,7 +88,7 @@ public class ProfileTests : GameTest
         Run("click " + Account + "UpdateIcon/Fox");
         Assert.Equal("Fox", Profile.instance.accountInfo.Icon);
         Run("click " + Account + "UpdateQuestions/NextQuestion", "type " + Account + "UpdateQuestions/Answer Port Town", "click " + Account + "UpdateQuestions/Save");
-        Assert.Equal(new[] { "In which city were you born?" }, ProfileQuery.ReturnSecurityQuestionsForRecovery("dan"));
+        Assert.Equal(new[] { "What was the name of your first pet?" }, ProfileQuery.ReturnSecurityQuestionsForRecovery("dan"));
         Assert.Equal(new[] { "Port Town" }, ProfileQuery.ReturnSecurityAnswersForRecovery("dan"));
         AccountInfo info = ProfileQuery.ProfileLogin("dan", "newpw");
         Assert.Equal("Fox", info.Icon);

@@ -115,7 +115,7 @@ public static class Scenes
         status.displayBytes = profile.Tokens;
         status.profileBackground = display;
         status.signInButton = Btn("SignIn", status.gameObject, () => login.gameObject.SetActive(true));
-        status.logOutButton = Btn("LogOut", status.gameObject);
+        status.logOutButton = Btn("LogOut", status.gameObject, login.LogOut);
 
         login.usernameInput = Field("Username", login.gameObject);
         login.passwordInput = Field("Password", login.gameObject);
