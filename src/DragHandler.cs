@@ -16,7 +16,7 @@ public class DragHandler : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndD
     public void OnBeginDrag(PointerEventData eventData)
     {
         itemBeingDragged = gameObject;
-        startPosition = Camera.main.ScreenToViewportPoint(eventData.position);
+        startPosition = transform.position;
 
         GetComponent<CanvasGroup>().blocksRaycasts = false;
     }

@@ -36,6 +36,8 @@ public class FPlayAtbashCreator : MonoBehaviour
 	public void SetDifficultyVeryHard()
 	{
 		FPlayAtbashManager.Instance.difficulty = FPlayAtbashManager.Difficulty.Very_Hard;
+		normalModeCheck.SetActive(false);
+		hardModeCheck.SetActive(false);
 	}
 
 	public void SetPuzzleTypeEncrypt()

@@ -459,7 +459,10 @@ public class FPlayReverseManager : MonoBehaviour
         else
         {
             attempts++;
-            points--;
+            if (points > 0)
+            {
+                points--;
+            }
         }
     }
     public void LoadMainMenu()

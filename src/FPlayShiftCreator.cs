@@ -32,6 +32,8 @@ public class FPlayShiftCreator : MonoBehaviour
     public void SetDifficultyVeryHard()
     {
         FPlayShiftManager.Instance.difficulty = FPlayShiftManager.Difficulty.Very_Hard;
+        normalModeCheck.SetActive(false);
+        hardModeCheck.SetActive(false);
     }
     public void SetPuzzleTypeEncrypt()
     {

@@ -595,7 +595,10 @@ public class FPlayShiftManager : MonoBehaviour
         else
         {
             attempts++;
-            points--;
+            if (points > 0)
+            {
+                points--;
+            }
         }
     }
 

@@ -197,7 +197,7 @@ public class MusicManager : MonoBehaviour
 
             currentMusic--;
 
-            if (currentMusic < 0)
+            if (currentMusic < 0 || currentMusic >= introMusicList.Count)
             {
                 currentMusic = introMusicList.Count - 1;
             }
@@ -215,7 +215,7 @@ public class MusicManager : MonoBehaviour
         if (!musicSource.isPlaying)
         {
             musicSource.Play();
-            Invoke("NextSong", musicSource.clip.length + 0.5f);
+            Invoke("NextSong", musicSource.clip.length - musicSource.time + 0.5f);
         }
     }
 

@@ -112,20 +112,29 @@
                  string iconname = WWWUtility.GetColumnString(DBColumn.icon_name);
                  string iconimageStr = WWWUtility.GetColumnString(DBColumn.icon_image);
 
-                 string username = parsedResult[nameIDStr];
-                 int currency = int.Parse(parsedResult[byteCurrentStr]);
-                 string icon = parsedResult[iconname];
-                 byte[] image = Convert.FromBase64String(parsedResult[iconimageStr]);
-                 Sprite im = SpriteFromBinary(image);
+                 try
+                 {
+                     string username = parsedResult[nameIDStr];
+                     int currency = int.Parse(parsedResult[byteCurrentStr]);
+                     string icon = parsedResult[iconname];
+                     byte[] image = Convert.FromBase64String(parsedResult[iconimageStr]);
+                     Sprite im = SpriteFromBinary(image);
 
 
 
-                 playerProfile.accountInfo.Username = username;
-                 playerProfile.accountInfo.Password = password;
-                 playerProfile.accountInfo.Tokens = currency;
-                 playerProfile.accountInfo.Icon = icon;
-                 playerProfile.accountInfo.IconImage = im;
-                 return playerProfile.accountInfo;
+                     playerProfile.accountInfo.Username = username;
+                     playerProfile.accountInfo.Password = password;
+                     playerProfile.accountInfo.Tokens = currency;
+                     playerProfile.accountInfo.Icon = icon;
+                     playerProfile.accountInfo.IconImage = im;
+                     return playerProfile.accountInfo;
+                 }
+                 catch (Exception e) when (e is KeyNotFoundException || e is ArgumentNullException || e is FormatException)
+                 {
+                     // a field is missing, null or not of its type
+                     Debug.LogError("Failed to parse result from web server.");
+                     return new AccountInfo { Username = string.Empty };
+                 }
 
              }
          }

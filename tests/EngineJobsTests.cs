@@ -45,6 +45,12 @@ public class EngineJobsTests : GameTest
         Assert.True(source.isPlaying);
         Run("wait " + (source.clip.length + 0.5f));
         Assert.Same(music.musicListTwo[1], source.clip);
+
+        // Previous on TitleScreen with the counter left past the intro list by a longer second list.
+        music.musicListTwo.Add(AudioClip.Create("FastTheme", 44100, 1, 44100, false));
+        Run("click Canvas/Music/Next", "click Canvas/Music/Next", "scene TitleScreen");
+        music.PreviousSong();
+        Assert.Same(music.introMusicList[1], source.clip);
     }
 
     [Fact]

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using UnityEngine;
@@ -76,6 +77,21 @@ public class ProfileTests : GameTest
         Assert.Equal("Tokens: 7", Text("Canvas/ProfileDisplay/Tokens"));
         Assert.True(Active("Canvas/ProfileStatusCheck/LogOut"));
         Assert.False(Active("Canvas/ProfileStatusCheck/SignIn") || Active(Login));
+    }
+
+    [Fact]
+    public void ReverseWinAfterMoreMissesThanBytesEarnsNone()
+    {
+        MainMenu();
+        CreateAccount("gus", "pw");
+        Run("click Canvas/Play/ReverseFreeplay");
+        CreateCipher("Normal", "Encryption");
+        Run("click " + Puzzle + "LetterPanel");
+        Run(Enumerable.Repeat("click " + Puzzle + "Verify", 5).ToArray());
+        Place("LetterPanel", "PuzzlePanelTwo", new string(Word("PuzzlePanelOne").Reverse().ToArray()));
+        Run("click " + Puzzle + "Verify");
+        Assert.Equal("You've earned 0 bytes!", Text("Canvas/WinPanel/Points"));
+        Assert.Equal(0, ProfileQuery.ProfileLogin("gus", "pw").Tokens);
     }
 
     [Fact]

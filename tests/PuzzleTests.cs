@@ -105,5 +105,13 @@ public class PuzzleTests : GameTest
 
         Run("drag " + answer + "/Block(Clone) Canvas", "wait 0.05");
         Assert.Equal(0, Host.Find(answer).transform.childCount);
+
+        // An emptied cipher slot rejects a letter, which goes back to its own slot and spot.
+        Run("drag " + Puzzle + "PuzzlePanelOne/#0/#0 Canvas", "wait 0.05");
+        Transform block = Host.Find("Canvas/EncryptionLetterPanel/C/Block(Clone)").transform;
+        block.position = new Vector3(3, 4);
+        Run("drag Canvas/EncryptionLetterPanel/C/Block(Clone) " + Puzzle + "PuzzlePanelOne/#0");
+        Assert.Same(Host.Find("Canvas/EncryptionLetterPanel/C").transform, block.parent);
+        Assert.Equal(new Vector3(3, 4), block.position);
     }
 }

@@ -203,14 +203,34 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public bool isPlaying { get; private set; }
+        float played, started;
+        bool paused;
 
-        public void Play() => isPlaying = true;
+        // Seconds into the clip: Play after Pause goes on from there, else it starts the clip again.
+        public float time => isPlaying ? played + Math.Max(0, Engine.time - started) : played;
 
-        public void PlayDelayed(float delay) => isPlaying = true;
+        public void Play() => PlayDelayed(0);
 
-        public void Stop() => isPlaying = false;
+        public void PlayDelayed(float delay)
+        {
+            played = paused ? played : 0;
+            paused = false;
+            started = Engine.time + delay;
+            isPlaying = true;
+        }
 
-        public void Pause() => isPlaying = false;
+        public void Stop()
+        {
+            played = 0;
+            isPlaying = paused = false;
+        }
+
+        public void Pause()
+        {
+            played = time;
+            paused = true;
+            isPlaying = false;
+        }
     }
 }
 
