@@ -34,7 +34,7 @@
 
      public static bool AbleToConnect()
      {
-         string connectionUrl = "http://profiles.example/queries/common/testConnection.php";
+         string connectionUrl = "https://profiles.example/queries/common/testConnection.php";
          using (WWW www = new WWW(connectionUrl))
          {
              while (!www.isDone && string.IsNullOrEmpty(www.error)) ;
@@ -47,7 +47,7 @@
 
      public static bool ProfileExist(string username)
      {
-         string existsProfileURL = "http://profiles.example/queries/common/existsUsername.php";
+         string existsProfileURL = "https://profiles.example/queries/common/existsUsername.php";
 
          Dictionary<DBColumn, string> fields = new Dictionary<DBColumn, string>()
          {
@@ -69,7 +69,7 @@
 
      public static AccountInfo ProfileLogin(string userName, string password)
      {
-         string loginProfileUrl = "http://profiles.example/queries/common/getDatabaseProfile.php";
+         string loginProfileUrl = "https://profiles.example/queries/common/getDatabaseProfile.php";
 
          Dictionary<DBColumn, string> fields = new Dictionary<DBColumn, string>()
          {
@@ -142,7 +142,7 @@
 
      public static AccountInfo CreateProfile(AccountInfo info)
      {
-         string createProfileUrl = "http://profiles.example/queries/common/createAccount.php";
+         string createProfileUrl = "https://profiles.example/queries/common/createAccount.php";
 
          Dictionary<DBColumn, string> fields = new Dictionary<DBColumn, string>()
          {
@@ -179,7 +179,7 @@
 
      public static bool UpdatePassword(string pw, string username)
      {
-         string updatePasswordUrl = "http://profiles.example/queries/common/updatePassword.php";
+         string updatePasswordUrl = "https://profiles.example/queries/common/updatePassword.php";
 
          string usernameStr = string.Empty;
          if (playerProfile.accountInfo.Username == string.Empty || playerProfile.accountInfo.Username == null)
@@ -218,7 +218,7 @@
 
      public static bool UpdateProfile(string userName, string password, int tokens)
      {
-         string pepper = "http://profiles.example/queries/common/updateCurrency.php";
+         string pepper = "https://profiles.example/queries/common/updateCurrency.php";
 
          Dictionary<DBColumn, string> fields = new Dictionary<DBColumn, string>()
          {
@@ -253,7 +253,7 @@
 
      public static List<string> ReturnSecurityQuestionsForRecovery(string username)
      {
-         string url = "http://profiles.example/queries/common/getSecurityQuestionsForUser.php";
+         string url = "https://profiles.example/queries/common/getSecurityQuestionsForUser.php";
 
          //Build the argument
          Dictionary<DBColumn, string> fields = new Dictionary<DBColumn, string>()
@@ -300,7 +300,7 @@
 
      public static List<string> ReturnSecurityAnswersForRecovery(string username)
      {
-         string url = "http://profiles.example/queries/common/getSecurityAnswersForUser.php";
+         string url = "https://profiles.example/queries/common/getSecurityAnswersForUser.php";
 
          //Build the argument
          Dictionary<DBColumn, string> fields = new Dictionary<DBColumn, string>()
@@ -348,7 +348,7 @@
 
      public static string RecoverPassword(string username)
      {
-         string url = "http://profiles.example/queries/common/getPassword.php";
+         string url = "https://profiles.example/queries/common/getPassword.php";
 
          //Build the argument
          Dictionary<DBColumn, string> fields = new Dictionary<DBColumn, string>()
@@ -395,7 +395,7 @@
 
      public static bool UpdateIcon(string icon)
      {
-         string updateIconURL = "http://profiles.example/queries/common/updateIcon.php";
+         string updateIconURL = "https://profiles.example/queries/common/updateIcon.php";
 
          Dictionary<DBColumn, string> fields = new Dictionary<DBColumn, string>()
          {
@@ -424,7 +424,7 @@
 
      public static List<string> GetsecurityQuestions()
      {
-         string url = "http://profiles.example/queries/common/getSecurityQuestions.php";
+         string url = "https://profiles.example/queries/common/getSecurityQuestions.php";
 
          using (WWW www = new WWW(url))
          {
@@ -465,7 +465,7 @@
 
      public static bool InsertSecurityAnswer(string username, int questionID, string encryptedAnswer)
      {
-         string url = "http://profiles.example/queries/common/updateSecurityAnswer.php";
+         string url = "https://profiles.example/queries/common/updateSecurityAnswer.php";
 
          //Build the argument
          Dictionary<DBColumn, string> fields = new Dictionary<DBColumn, string>()

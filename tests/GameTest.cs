@@ -16,7 +16,8 @@ public abstract class GameTest
     {
         var app = ProfileServerApp.Build(new[] { "--urls", "http://127.0.0.1:0" });
         app.Start();
-        return app.Urls.First();
+        // Kestrel names the port https, for the TLS after CONNECT; the proxy itself is asked over plain http.
+        return app.Urls.First().Replace("https://", "http://");
     });
 
     protected GameTest()
@@ -26,7 +27,7 @@ public abstract class GameTest
         UseProxy(server.Value);
     }
 
-    // The http_proxy setting that points the game's profile host at the stand-in server.
+    // The https_proxy setting that points the game's profile host at the stand-in server.
     protected static void UseProxy(string url) => HttpClient.DefaultProxy = new WebProxy(url);
 
     protected static string Run(params string[] commands) => string.Concat(commands.Select(Host.Run));

@@ -1,7 +1,12 @@
 // A plain stand-in for the game's profile server (not the real one).
 // It answers ProfileQuery's queries/common/*.php from accounts kept in memory,
 // listening on 127.0.0.1 only (default http://127.0.0.1:5080, or --urls).
+// The game asks https://profiles.example through the https_proxy setting: each connection opens with a CONNECT
+// request, then TLS under profiles.example.pem, the certificate that the SSL_CERT_FILE setting has the game trust.
 
+using System.Buffers;
+using System.Security.Cryptography.X509Certificates;
+using System.Text;
 using System.Text.Json;
 
 public static class ProfileServerApp
@@ -34,6 +39,18 @@ public static class ProfileServerApp
         }
         // Requests come through a proxy setting with any Host; accept them all.
         builder.Configuration["AllowedHosts"] = "*";
+        var certificate = X509Certificate2.CreateFromPemFile(Path.Combine(AppContext.BaseDirectory, "profiles.example.pem"), Path.Combine(AppContext.BaseDirectory, "profiles.example.key"));
+        builder.WebHost.ConfigureKestrel(kestrel => kestrel.ConfigureEndpointDefaults(listen =>
+        {
+            listen.Use(next => async connection =>
+            {
+                if (await OpenTunnel(connection.Transport))
+                {
+                    await next(connection);
+                }
+            });
+            listen.UseHttps(certificate);
+        }));
 
         var accounts = new Dictionary<string, Account>();
         var app = builder.Build();
@@ -47,6 +64,28 @@ public static class ProfileServerApp
             }
         });
         return app;
+    }
+
+    // Reads the CONNECT request up to its blank line and answers that the tunnel is open; false if the client left.
+    private static async Task<bool> OpenTunnel(System.IO.Pipelines.IDuplexPipe transport)
+    {
+        while (true)
+        {
+            var read = await transport.Input.ReadAsync();
+            int end = Encoding.ASCII.GetString(read.Buffer.ToArray()).IndexOf("\r\n\r\n");
+            if (end >= 0)
+            {
+                transport.Input.AdvanceTo(read.Buffer.GetPosition(end + 4));
+                break;
+            }
+            if (read.IsCompleted)
+            {
+                return false;
+            }
+            transport.Input.AdvanceTo(read.Buffer.Start, read.Buffer.End);
+        }
+        await transport.Output.WriteAsync(Encoding.ASCII.GetBytes("HTTP/1.1 200 Connection established\r\n\r\n"));
+        return true;
     }
 
     private static IResult Handle(string name, Func<string, string> f, Dictionary<string, Account> accounts)

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (not Unity itself): WWW sends real HTTP through .NET's HttpClient,
-// which honours the http_proxy setting.
+// which honours the proxy settings (http_proxy, https_proxy).
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
