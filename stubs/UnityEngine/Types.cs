@@ -204,17 +204,15 @@ namespace UnityEngine
         public AudioClip clip;
         public bool isPlaying { get; private set; }
         float played, started;
-        bool paused;
 
-        // Seconds into the clip: Play after Pause goes on from there, else it starts the clip again.
+        // Seconds into the clip: Play after Pause goes on from there (Stop goes back to 0); while playing it starts again.
         public float time => isPlaying ? played + Math.Max(0, Engine.time - started) : played;
 
         public void Play() => PlayDelayed(0);
 
         public void PlayDelayed(float delay)
         {
-            played = paused ? played : 0;
-            paused = false;
+            played = isPlaying ? 0 : played;
             started = Engine.time + delay;
             isPlaying = true;
         }
@@ -222,13 +220,12 @@ namespace UnityEngine
         public void Stop()
         {
             played = 0;
-            isPlaying = paused = false;
+            isPlaying = false;
         }
 
         public void Pause()
         {
             played = time;
-            paused = true;
             isPlaying = false;
         }
     }
