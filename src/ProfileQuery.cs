@@ -218,7 +218,7 @@
 
      public static bool UpdateProfile(string userName, string password, int tokens)
      {
-         string pepper = "https://profiles.example/queries/common/updateCurrency.php";
+         string updateCurrencyUrl = "https://profiles.example/queries/common/updateCurrency.php";
 
          Dictionary<DBColumn, string> fields = new Dictionary<DBColumn, string>()
          {
@@ -229,7 +229,7 @@
 
          var form = WWWUtility.GenerateWebForm(fields);
 
-         using (WWW www = new WWW(pepper, form))
+         using (WWW www = new WWW(updateCurrencyUrl, form))
          {
              while (!www.isDone && string.IsNullOrEmpty(www.error)) ;
 
