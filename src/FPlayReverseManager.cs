@@ -68,8 +68,8 @@ public class FPlayReverseManager : MonoBehaviour
         get
         { if (_instance == null)
             {
-                GameObject shiftManager = new GameObject("FPlayShiftManager");
-                shiftManager.AddComponent<FPlayReverseManager>();
+                GameObject newInstance = new GameObject("FPlayShiftManager");
+                newInstance.AddComponent<FPlayReverseManager>();
             }
             return _instance; }
     }
@@ -111,10 +111,8 @@ public class FPlayReverseManager : MonoBehaviour
                             }
                             foreach (char character in selectedTermChars)
                             {
-                                GameObject cipherGameObject = Instantiate(slotGameObject, puzzlePanelOne.transform);
-                                GameObject answerGameOBject = Instantiate(slotGameObject, puzzlePanelTwo.transform);
-                                cipherSlots.Add(cipherGameObject.GetComponent<Slot>());
-                                answerSlots.Add(answerGameOBject.GetComponent<Slot>());
+                                cipherSlots.Add(Instantiate(slotGameObject, puzzlePanelOne.transform).GetComponent<Slot>());
+                                answerSlots.Add(Instantiate(slotGameObject, puzzlePanelTwo.transform).GetComponent<Slot>());
                             }
                             foreach (Slot slot in cipherSlots)
                             {
@@ -159,10 +157,8 @@ public class FPlayReverseManager : MonoBehaviour
                             }
                             foreach (char character in selectedTermChars)
                             {
-                                GameObject cipherGameObject = Instantiate(slotGameObject, puzzlePanelOne.transform);
-                                GameObject answerGameOBject = Instantiate(slotGameObject, puzzlePanelTwo.transform);
-                                cipherSlots.Add(cipherGameObject.GetComponent<Slot>());
-                                answerSlots.Add(answerGameOBject.GetComponent<Slot>());
+                                cipherSlots.Add(Instantiate(slotGameObject, puzzlePanelOne.transform).GetComponent<Slot>());
+                                answerSlots.Add(Instantiate(slotGameObject, puzzlePanelTwo.transform).GetComponent<Slot>());
                             }
                             foreach (Slot slot in cipherSlots)
                             {
@@ -207,10 +203,8 @@ public class FPlayReverseManager : MonoBehaviour
                             }
                             foreach (char character in selectedTermChars)
                             {
-                                GameObject cipherGameObject = Instantiate(slotGameObject, puzzlePanelOne.transform);
-                                GameObject answerGameOBject = Instantiate(slotGameObject, puzzlePanelTwo.transform);
-                                cipherSlots.Add(cipherGameObject.GetComponent<Slot>());
-                                answerSlots.Add(answerGameOBject.GetComponent<Slot>());
+                                cipherSlots.Add(Instantiate(slotGameObject, puzzlePanelOne.transform).GetComponent<Slot>());
+                                answerSlots.Add(Instantiate(slotGameObject, puzzlePanelTwo.transform).GetComponent<Slot>());
                             }
                             foreach (Slot slot in cipherSlots)
                             {
@@ -262,10 +256,8 @@ public class FPlayReverseManager : MonoBehaviour
                             }
                             foreach (char character in selectedTermChars)
                             {
-                                GameObject cipherGameObject = Instantiate(slotGameObject, puzzlePanelTwo.transform);
-                                GameObject answerGameOBject = Instantiate(slotGameObject, puzzlePanelOne.transform);
-                                cipherSlots.Add(cipherGameObject.GetComponent<Slot>());
-                                answerSlots.Add(answerGameOBject.GetComponent<Slot>());
+                                cipherSlots.Add(Instantiate(slotGameObject, puzzlePanelTwo.transform).GetComponent<Slot>());
+                                answerSlots.Add(Instantiate(slotGameObject, puzzlePanelOne.transform).GetComponent<Slot>());
                             }
                             foreach (Slot slot in cipherSlots)
                             {
@@ -310,10 +302,8 @@ public class FPlayReverseManager : MonoBehaviour
                             }
                             foreach (char character in selectedTermChars)
                             {
-                                GameObject cipherGameObject = Instantiate(slotGameObject, puzzlePanelTwo.transform);
-                                GameObject answerGameOBject = Instantiate(slotGameObject, puzzlePanelOne.transform);
-                                cipherSlots.Add(cipherGameObject.GetComponent<Slot>());
-                                answerSlots.Add(answerGameOBject.GetComponent<Slot>());
+                                cipherSlots.Add(Instantiate(slotGameObject, puzzlePanelTwo.transform).GetComponent<Slot>());
+                                answerSlots.Add(Instantiate(slotGameObject, puzzlePanelOne.transform).GetComponent<Slot>());
                             }
                             foreach (Slot slot in cipherSlots)
                             {
@@ -358,10 +348,8 @@ public class FPlayReverseManager : MonoBehaviour
                             }
                             foreach (char character in selectedTermChars)
                             {
-                                GameObject cipherGameObject = Instantiate(slotGameObject, puzzlePanelTwo.transform);
-                                GameObject answerGameOBject = Instantiate(slotGameObject, puzzlePanelOne.transform);
-                                cipherSlots.Add(cipherGameObject.GetComponent<Slot>());
-                                answerSlots.Add(answerGameOBject.GetComponent<Slot>());
+                                cipherSlots.Add(Instantiate(slotGameObject, puzzlePanelTwo.transform).GetComponent<Slot>());
+                                answerSlots.Add(Instantiate(slotGameObject, puzzlePanelOne.transform).GetComponent<Slot>());
                             }
                             foreach (Slot slot in cipherSlots)
                             {
@@ -416,7 +404,7 @@ public class FPlayReverseManager : MonoBehaviour
     }
     public void ActivateWinPanel()
     {
-        if (CheckAnswer.Instance.answersCorrect == true)
+        if (CheckAnswer.Instance.answersCorrect)
         {
             letterPanel.SetActive(false);
             cipherBackground.SetActive(false);
@@ -427,18 +415,15 @@ public class FPlayReverseManager : MonoBehaviour
             {
               if (Profile.instance.accountInfo.Username != string.Empty)
                 {
-                    string username = Profile.instance.accountInfo.Username;
-                    string password = Profile.instance.accountInfo.Password;
-                    int newTokens = Profile.instance.accountInfo.Tokens += points;
-                    ProfileQuery.UpdateProfile(username, password, newTokens);
-                    pointsText.text = "You've earned " + points.ToString() + " bytes!";
+                    ProfileQuery.UpdateProfile(Profile.instance.accountInfo.Username, Profile.instance.accountInfo.Password, Profile.instance.accountInfo.Tokens += points);
+                    pointsText.text = "You've earned " + points + " bytes!";
                    if (attempts > 1)
                     {
-                        attemptsText.text = "You attempted the puzzle " + attempts.ToString() + " times";
+                        attemptsText.text = "You attempted the puzzle " + attempts + " times";
                     }
                    else
                     {
-                        attemptsText.text = " Great job " + Profile.instance.accountInfo.Username.ToString() + "! You've completed the puzzle on your first try!";
+                        attemptsText.text = " Great job " + Profile.instance.accountInfo.Username + "! You've completed the puzzle on your first try!";
                     }
                    
                 }
@@ -447,7 +432,7 @@ public class FPlayReverseManager : MonoBehaviour
                     pointsText.text = "Create a profile and log in to earn bytes!";
                    if (attempts > 1)
                     {
-                        attemptsText.text = "You attempted the puzzle " + attempts.ToString() + " times";
+                        attemptsText.text = "You attempted the puzzle " + attempts + " times";
                     }
                    else
                     {
